@@ -22,7 +22,6 @@ public class MyAd : MonoBehaviour {
 	void Awake () {
 		linkAndroid = new string[]{ "https://play.google.com/store/apps/details?id=com.syromex.bangtan",
 			"https://play.google.com/store/apps/details?id=vn.syromex.bestkpopever",
-			"https://play.google.com/store/apps/details?id=com.syromex.kpopstress",
 			"https://play.google.com/store/apps/details?id=com.syromex.kpoprescue",
 			"https://play.google.com/store/apps/details?id=com.kidding.runningman",
 			"https://play.google.com/store/apps/details?id=com.syromex.snsd",

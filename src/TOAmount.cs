@@ -11,6 +11,7 @@ public class TOAmount : MonoBehaviour
     public Collider2D BTFinish;
 
     void OnEnable() {
+        tapCount = 0;
         timer.StartCountDown(myTime, true);
     }
 
