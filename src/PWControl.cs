@@ -92,6 +92,7 @@ public class PWControl : MonoBehaviour
         // Set before the wait so a catch or miss during the 0.6 s delay cannot start a second game
         // over.
         currentState = PWControl.PWState.Over;
+        dragging = false;
         _Playlayout.SetActive(false);
         yield return new WaitForSeconds(0.6f);
         if (uWin)
@@ -150,8 +151,8 @@ public class PWControl : MonoBehaviour
 
         if (Input.GetMouseButtonUp(0))
         {
-            // The release is only handled while Playing, so a drag still held when the round ends
-            // stays active.
+            // The release is only handled while Playing; makeGameOver ends a drag still held when
+            // the round ends.
             if (currentState == PWControl.PWState.Playing)
             {
                 dragging = false;

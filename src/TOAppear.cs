@@ -46,7 +46,7 @@ public class TOAppear : MonoBehaviour {
 			// Objects must be tapped in reverse order of appearance. With three objects, the taps
 			// must hit cls[2], then cls[1], then cls[0]. Any other tap, including one on empty
 			// space, fails.
-			if(cls[cls.Length-1-tapCount].GetComponent<Collider2D>() == Physics2D.OverlapPoint (tapPoint)){
+			if(cls[cls.Length-1-tapCount] && cls[cls.Length-1-tapCount].GetComponent<Collider2D>() == Physics2D.OverlapPoint (tapPoint)){
 
 				cls[cls.Length-1-tapCount].SetActive(false);
 				GetComponent<AudioSource> ().Play ();

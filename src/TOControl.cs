@@ -63,6 +63,8 @@ public class TOControl : MonoBehaviour {
 	}
 
 	public void LastTapFalse(int tapped){
+		minis [roundCount].SetActive (false);
+		_PlayUI.SetActive (false);
 		GetComponent<AudioSource>().clip = soundFX[1];
 		GetComponent<AudioSource> ().Play ();
 		StartCoroutine (makeGameOver (false, "you tapped " + tapped.ToString() + " times"));

@@ -16,6 +16,7 @@ public class TODoNot : MonoBehaviour {
 	void Update () {
 		if (Input.GetMouseButtonDown(0)) {
 			tControl.OnMiniResult(false);
+			timer.StopCount();
 
 		}
 	}

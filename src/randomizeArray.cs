@@ -22,7 +22,7 @@ public class randomizeArray : MonoBehaviour
 	public int[] shuffleInt(int[] oriArray){
 		int[] array = oriArray;
 		for (int i = array.Length - 1; i > 0; i--) {
-			int rnd = Random.Range(0, i);
+			int rnd = Random.Range(0, i + 1);
 			int tempItem = array[i];
 			array[i] = array[rnd];
 			array[rnd] = tempItem;
@@ -33,7 +33,7 @@ public class randomizeArray : MonoBehaviour
 	public string[] shuffleStringArray(string[] oriArray){
 		string[] array = oriArray;
 		for (int i = array.Length - 1; i > 0; i--) {
-			int rnd = Random.Range(0, i);
+			int rnd = Random.Range(0, i + 1);
 			string tempItem = array[i];
 			array[i] = array[rnd];
 			array[rnd] = tempItem;
@@ -55,7 +55,7 @@ public class randomizeArray : MonoBehaviour
 	public ArrayList shuffleArrayList(ArrayList theArr){
 		ArrayList array = theArr;
 		for (int i = array.Count - 1; i > 0; i--) {
-			int rnd = Random.Range(0, i);
+			int rnd = Random.Range(0, i + 1);
 			int tempItem = (int)array[i];
 			array[i] = array[rnd];
 			array[rnd] = tempItem;
@@ -74,7 +74,7 @@ public class randomizeArray : MonoBehaviour
 		}
 
 		for (int i = theNewList.Count - 1; i > 0; i--) {
-			int rnd = Random.Range(0, i);
+			int rnd = Random.Range(0, i + 1);
 			int tempItem = theNewList[i];
 			theNewList[i] = theNewList[rnd];
 			theNewList[rnd] = tempItem;
@@ -91,7 +91,7 @@ public class randomizeArray : MonoBehaviour
 		}
 		
 		for (int i = theNewList.Count - 1; i > 0; i--) {
-			int rnd = Random.Range(0, i);
+			int rnd = Random.Range(0, i + 1);
 			string tempItem = theNewList[i];
 			theNewList[i] = theNewList[rnd];
 			theNewList[rnd] = tempItem;

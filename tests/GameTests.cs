@@ -217,6 +217,7 @@ public class GameTests {
 		}
 		run("tap 0 -2", "wait 0.5");
 		Assert.Equal("you tapped 20 times", control.reasonText.text);
+		Assert.False(control._PlayUI.activeSelf || control.minis[1].activeSelf);
 
 		run("press aNewGame");
 		Assert.True(control.minis[0].activeSelf);
@@ -244,6 +245,11 @@ public class GameTests {
 			Assert.True(control._Lose.activeSelf);
 			Assert.Equal("not correct", control.reasonText.text);
 		}
+		// a tap before all the Appear objects are shown
+		run("press aNewGame");
+		winMinis(2);
+		run("tap 0 0", "wait 0.5");
+		Assert.True(control._Lose.activeSelf);
 	}
 
 	[Fact]
