@@ -7,7 +7,7 @@ using System.Collections;
 public class PWControl : MonoBehaviour
 {
     enum PWState { Prepare, Idle, Playing, Over }
-    PWControl.PWState currentState;
+    PWState currentState;
 
     public GameObject _Pregame;
     public GameObject _Playlayout;
@@ -55,14 +55,14 @@ public class PWControl : MonoBehaviour
         _Pregame.SetActive(true);
         _Playlayout.SetActive(true);
 
-        currentState = PWControl.PWState.Idle;
+        currentState = PWState.Idle;
     }
 
     public void aBlockCatch()
     {
         // Catches and misses outside Playing are ignored, so blocks still touching the wheel after
         // the round ends change nothing.
-        if (currentState == PWControl.PWState.Playing)
+        if (currentState == PWState.Playing)
         {
             GetComponent<AudioSource>().clip = soundFX[0];
             GetComponent<AudioSource>().Play();
@@ -79,7 +79,7 @@ public class PWControl : MonoBehaviour
 
     public void failCatch()
     {
-        if (currentState == PWControl.PWState.Playing)
+        if (currentState == PWState.Playing)
         {
             GetComponent<AudioSource>().clip = soundFX[1];
             GetComponent<AudioSource>().Play();
@@ -91,7 +91,7 @@ public class PWControl : MonoBehaviour
     {
         // Set before the wait so a catch or miss during the 0.6 s delay cannot start a second game
         // over.
-        currentState = PWControl.PWState.Over;
+        currentState = PWState.Over;
         dragging = false;
         _Playlayout.SetActive(false);
         yield return new WaitForSeconds(0.6f);
@@ -124,13 +124,13 @@ public class PWControl : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             //The play act only have 1 touch control
-            if (currentState == PWControl.PWState.Idle)
+            if (currentState == PWState.Idle)
             {
                 _Pregame.SetActive(false);
-                currentState = PWControl.PWState.Playing;
+                currentState = PWState.Playing;
             }
 
-            if (currentState == PWControl.PWState.Playing)
+            if (currentState == PWState.Playing)
             {
                 //control the wheel
                 lastPoint = Input.mousePosition.x;
@@ -153,13 +153,13 @@ public class PWControl : MonoBehaviour
         {
             // The release is only handled while Playing; makeGameOver ends a drag still held when
             // the round ends.
-            if (currentState == PWControl.PWState.Playing)
+            if (currentState == PWState.Playing)
             {
                 dragging = false;
             }
         }
 
-        if (currentState == PWControl.PWState.Playing)
+        if (currentState == PWState.Playing)
         {
             // Wheel and camera rise together at the spawn speed, keeping the wheel at a fixed spot
             // on screen.
