@@ -50,7 +50,7 @@ public class HomeControl : MonoBehaviour {
 			StartCoroutine (toAScene(scene));
 		}
 		else {
-			MobileNativeMessage outm = new MobileNativeMessage("Locked", "Complete previous game to unlock");
+			new MobileNativeMessage("Locked", "Complete previous game to unlock");
 		}
 	}
 	
