@@ -168,11 +168,11 @@ public class PWControl : MonoBehaviour
         }
     }
 
-    void moveUpSpeed(GameObject otm)
+    void moveUpSpeed(GameObject theObject)
     {
-        Vector3 thePos = otm.transform.position;
+        Vector3 thePos = theObject.transform.position;
         thePos.y += fallSpeed * Time.deltaTime;
-        otm.transform.position = thePos;
+        theObject.transform.position = thePos;
     }
 
     IEnumerator callShowAd(float delay, bool andLoadNew)
